@@ -21,7 +21,7 @@ public class ConfigData : Singleton<ConfigData>, IEditorInitialized
     /// <summary>
     /// Must match the number of entries in m_levelsConfig, which is 30 here.
     /// </summary>
-    public const int NLEVELS = 29;
+    public const int NLEVELS = 30;
     public e_level[] m_levelsConfig;
     public class e_level
     {

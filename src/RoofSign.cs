@@ -31,11 +31,11 @@ using UnityEngine;
          float cos = (Time.time % FRECUENCY ) / FRECUENCY;
          cos = (Mathf.Sin( cos * 2*3.1416f ) + 1) * 0.5f;
  
-         // The angles are computed but never applied to the transform; only the X offset moves the
-         // sign.
          newAngles.x = Mathf.Lerp(MIN_ANGLEX, MAX_ANGLEX, cos);
          newAngles.y = Mathf.Lerp(MIN_ANGLEY, MAX_ANGLEY, cos);
          newAngles.z = Mathf.Lerp(MIN_ANGLEZ, MAX_ANGLEZ, cos);
+         o = Quaternion.Euler(newAngles);
+         transform.localRotation = o;
  
          // Displace 
          newPosition.x = Mathf.Lerp(MIN_POSX, MAX_POSX, cos);
