@@ -108,7 +108,7 @@ public class Belt : MonoBehaviour, IEditorInitialized
             for (int i = 0; i < 4; i++)
             {
                 m_beltPieces[i].transform.localPosition = new Vector3(
-                    -m_fBeltIndex*3.2f + (i-2)*BELT_PIECE_SIZE,
+                    -index*3.2f + (i-2)*BELT_PIECE_SIZE,
                     m_beltPieces[i].transform.localPosition.y,
                     m_beltPieces[i].transform.localPosition.z);
             }

@@ -49,6 +49,7 @@ public class ScaleAnimation : MonoBehaviour
     public void StopAnimation()
     {
         m_bAnimated = false;
+        m_fAnimationTime = 0f;
         // Restores the scale captured in Awake, so the object never stays stuck at a mid-pulse
         // size.
         transform.localScale = m_originalScale;
