@@ -77,7 +77,6 @@ public class ScaleAnimation : MonoBehaviour
             m_fAnimationTime += Time.deltaTime;
             if (m_fAnimationTime > m_maxAnimationTime)
             {
-                m_fAnimationTime = 0;
                 StopAnimation();
             }
         }
