@@ -31,7 +31,7 @@ public class AdsMgr: Singleton<AdsMgr>, IEditorInitialized {
 		PLAY_VIDEO,
 		GIVEUP,
 	}
-	public void AdEventOcurred(e_adEvent adEvent){ 
+	public void AdEventOccurred(e_adEvent adEvent){ 
 
 	}
 

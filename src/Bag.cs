@@ -85,13 +85,13 @@ public class Bag : MonoBehaviour, IEditorInitialized
     {
         m_button.sprite = m_buttonLocked;
         // A locked bag leaves the Interactable layer, so the gaze pointer cannot select it.
-        ActivateButonChildren(false);
+        ActivateButtonChildren(false);
         m_scaleAnimation.StopAnimation();
     }
 
     public void SetInfoRegular(int nStars)
     {
-        ActivateButonChildren(true);
+        ActivateButtonChildren(true);
         m_button.sprite = m_buttonRegular;
         // For example, nStars 2 lights the first two stars. Values of 3 or more light all three,
         // and 0 or less lights none.
@@ -103,7 +103,7 @@ public class Bag : MonoBehaviour, IEditorInitialized
 
     public void SetInfoCurrent()
     {
-        ActivateButonChildren(true);
+        ActivateButtonChildren(true);
         // The current level shows the active button with all three stars in the current style, and
         // it pulses.
         m_button.sprite = m_buttonActive;
@@ -114,7 +114,7 @@ public class Bag : MonoBehaviour, IEditorInitialized
         m_scaleAnimation.Update();
     }
 
-    private void ActivateButonChildren(bool bActivate)
+    private void ActivateButtonChildren(bool bActivate)
     {
         m_bagMesh.layer = bActivate ? LayerMask.NameToLayer("Interactable") : LayerMask.NameToLayer("Default");
         m_star1.gameObject.SetActive(bActivate);

@@ -27,10 +27,10 @@ public class Cart : MonoBehaviour, IEditorInitialized
     }
 
     /// <summary>
-    /// Alls the items bought or goi ng to cart.
+    /// Whether every listed item is in the cart or on its way there.
     /// </summary>
-    /// <returns><c>true</c>, if items bought or goi ng to cart was alled, <c>false</c> otherwise.</returns>
-    public bool AllItemsBoughtOrGOingToCart()
+    /// <returns><c>true</c> if every item is bought or going to the cart, <c>false</c> otherwise.</returns>
+    public bool AllItemsBoughtOrGoingToCart()
     {
         // InitCart must run first, because both checks walk the arrays it allocates.
         for (int i = 0; i < m_bItemInCart.GetLength(0); i++)
@@ -45,9 +45,9 @@ public class Cart : MonoBehaviour, IEditorInitialized
     }
 
     /// <summary>
-    /// Alls the items bought ok.
+    /// Whether every listed item is in the cart.
     /// </summary>
-    /// <returns><c>true</c>, if items bought ok was alled, <c>false</c> otherwise.</returns>
+    /// <returns><c>true</c> if every item is bought, <c>false</c> otherwise.</returns>
     public bool AllItemsBoughtOk()
     {
         for (int i = 0; i < m_bItemInCart.GetLength(0); i++)
@@ -61,7 +61,7 @@ public class Cart : MonoBehaviour, IEditorInitialized
     }
 
     /// <summary>
-    /// Destroies the cart items.
+    /// Destroys the cart items.
     /// </summary>
     public void DestroyCartItems()
     {
@@ -96,7 +96,7 @@ public class Cart : MonoBehaviour, IEditorInitialized
         {
             // Only the remainder after dividing by 1000 picks the prefab, so 2015 selects prefab
             // 15.
-            m_listItems[i] = Instantiate(m_shelveParent.GetLoadedprefabs()[listItemsIndex[i]%1000]) 
+            m_listItems[i] = Instantiate(m_shelveParent.GetLoadedPrefabs()[listItemsIndex[i]%1000]) 
                 as GameObject;
             m_listItems[i].transform.SetParent(m_cartItems[i].transform, false);
             MeshRenderer renderer = m_listItems[i].GetComponent<MeshRenderer>();
@@ -108,7 +108,7 @@ public class Cart : MonoBehaviour, IEditorInitialized
     }
 
     /// <summary>
-    /// Shoppeds the item going to cart.
+    /// Marks the shopped item as going to the cart.
     /// </summary>
     /// <param name="cartIndex">Cart index.</param>
     public void ShoppedItemGoingToCart(int cartIndex)
@@ -117,7 +117,7 @@ public class Cart : MonoBehaviour, IEditorInitialized
     }
 
     /// <summary>
-    /// Shoppeds the item into cart.
+    /// Marks the shopped item as in the cart.
     /// </summary>
     /// <param name="cartIndex">Cart index.</param>
     /// <param name="item">Item.</param>

@@ -14,7 +14,7 @@ public class PlayScr : MonoBehaviour
     {
         Cart cart = ConfigData.Get().m_cart;
         ShelveProps shelves = cart.m_shelveParent;
-        int nShelves = shelves.GetNShelvesPerCLoset();
+        int nShelves = shelves.GetNShelvesPerCloset();
         int nProps = shelves.GetNPropsPerShelve();
         m_level = ConfigData.Get().m_levelsConfig[SaveData.Get().m_selectedLevel];
         m_time = 0;
@@ -61,7 +61,7 @@ public class PlayScr : MonoBehaviour
     {
         m_time += Time.deltaTime;
         // Time is up only while some listed item is neither in the cart nor on its way.
-        if (m_time > m_level.nSeconds && !ConfigData.Get().m_cart.AllItemsBoughtOrGOingToCart())
+        if (m_time > m_level.nSeconds && !ConfigData.Get().m_cart.AllItemsBoughtOrGoingToCart())
         {
             AudioMgr.Get().playTimeOut();
             MenuFlowManager.Get().ReplayFromPlay();

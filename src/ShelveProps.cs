@@ -23,7 +23,7 @@ public class ShelveProps : MonoBehaviour, IEditorInitialized {
 
 
 
-    public UnityEngine.Object[] GetLoadedprefabs() {return m_prefabs;}
+    public UnityEngine.Object[] GetLoadedPrefabs() {return m_prefabs;}
 
     public int GetNLoadedProps() {
         return m_prefabs.GetLength(0);
@@ -33,7 +33,7 @@ public class ShelveProps : MonoBehaviour, IEditorInitialized {
         return ShelvePropsParent.GetLength(0);
     }
 
-    public int GetNShelvesPerCLoset() {
+    public int GetNShelvesPerCloset() {
         return m_shelvesPos.GetLength(0);
     }
 
