@@ -15,7 +15,7 @@ public class AudioMgr: Singleton<AudioMgr> {
         }
         // Pitch runs from 0.3 up to a cap of 1.1, and volume grows up to 1 at a speed of 3.
         m_belt.pitch = Mathf.Min(1.1f, Mathf.Abs(fSpeed) /3 + 0.3f );
-        m_belt.volume = Mathf.Min(1.0f, Mathf.Abs(fSpeed) *1.0f / 3 );
+        m_belt.volume = Mathf.Min(1.0f, Mathf.Abs(fSpeed) / 3 );
     }
     
     public void StopBelt(){

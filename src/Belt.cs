@@ -129,10 +129,9 @@ public class Belt : MonoBehaviour, IEditorInitialized
         {
             for (int i = 0; i < m_bags.GetLength(0); i++)
             {
-                float x = 0;
                 m_bags[i].transform.parent.localPosition = new Vector3(BAG_SIZE - index*BAG_SIZE + i*BAG_SIZE,
                     m_bags[i].transform.parent.localPosition.y, 
-                    m_bags[i].transform.parent.localPosition.z + x);
+                    m_bags[i].transform.parent.localPosition.z);
                 m_bags[i].GetComponent<Bag>().SetInfo(index-i);
             }
             m_fBagIndex = index;

@@ -99,7 +99,6 @@ public class Cart : MonoBehaviour, IEditorInitialized
             m_listItems[i] = Instantiate(m_shelveParent.GetLoadedPrefabs()[listItemsIndex[i]%1000]) 
                 as GameObject;
             m_listItems[i].transform.SetParent(m_cartItems[i].transform, false);
-            MeshRenderer renderer = m_listItems[i].GetComponent<MeshRenderer>();
             ScaleAnimation s_animation = m_listItems[i].AddComponent<ScaleAnimation>();
             s_animation.Animate(-0.2f, 0.1f, 1.5f);
             m_bItemInCart[i] = false;
@@ -139,7 +138,6 @@ public class Cart : MonoBehaviour, IEditorInitialized
     /// </summary>
     private void RotateCartItems()
     {
-        Quaternion baseRotation;        
         Vector3 orginalRotation = new Vector3();
         // Phase runs from 0 to 1 over FRECUENCY seconds and is then eased by a sine to 0..1. With
         // FRECUENCY 1, at t 0.25 the result is 1, so every angle is at its maximum.
@@ -154,8 +152,7 @@ public class Cart : MonoBehaviour, IEditorInitialized
             // share the same angles.
             if (!m_bItemInCart[i])
             {
-                baseRotation = Quaternion.Euler(orginalRotation);
-                m_cartItems[i].transform.localRotation = baseRotation;
+                m_cartItems[i].transform.localRotation = Quaternion.Euler(orginalRotation);
             }
         }  
     }

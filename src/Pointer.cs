@@ -67,10 +67,9 @@ public class Pointer : MonoBehaviour, IEditorInitialized
 	{
         RaycastHit hit = new RaycastHit();
         Vector3 fwd = transform.TransformDirection(Vector3.forward);
-        bool bIsInteractable = false;
         // The ray is 100 units long with layer mask 256, so only one layer can be gazed. Every
         // collider on that layer needs an Interactable.
-        bIsInteractable = Physics.Raycast(transform.position,fwd,out hit, 100,256);
+        bool bIsInteractable = Physics.Raycast(transform.position,fwd,out hit, 100,256);
 
         if (bIsInteractable && m_hit == hit.collider.gameObject)
         {

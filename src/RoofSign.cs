@@ -21,7 +21,6 @@ using UnityEngine;
          m_originalPosition = transform.localPosition;
      }
      void AnimateSign(){
-         Quaternion o;
          Vector3 newAngles = new Vector3();
          Vector3 newPosition = new Vector3(0,0,0);
          
@@ -34,8 +33,7 @@ using UnityEngine;
          newAngles.x = Mathf.Lerp(MIN_ANGLEX, MAX_ANGLEX, cos);
          newAngles.y = Mathf.Lerp(MIN_ANGLEY, MAX_ANGLEY, cos);
          newAngles.z = Mathf.Lerp(MIN_ANGLEZ, MAX_ANGLEZ, cos);
-         o = Quaternion.Euler(newAngles);
-         transform.localRotation = o;
+         transform.localRotation = Quaternion.Euler(newAngles);
  
          // Displace 
          newPosition.x = Mathf.Lerp(MIN_POSX, MAX_POSX, cos);

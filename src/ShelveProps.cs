@@ -69,12 +69,11 @@ public class ShelveProps : MonoBehaviour, IEditorInitialized {
                     /* This math is to distribute the props evenly. */
                     int cartIndex=0;
                     bool shoppable = false;
-                    int itemIndexLocal = itemIndex;
+                    int itemIndexLocal = itemsIndexes[itemIndex];
                     // The integer division makes NPROPS_PER_SHELVE/2 equal 5, so slots j=0..10 sit
                     // at z offsets -1.5..1.5 in steps of 0.3.
                     float x = (j - NPROPS_PER_SHELVE / 2) * PROPS_MARGIN;
 
-                    itemIndexLocal = itemsIndexes[itemIndex];
 
 
                     // Encoding is (cartIndex+1)*1000 + prefab; e.g. 2017 is prefab 17 for cart
@@ -107,7 +106,7 @@ public class ShelveProps : MonoBehaviour, IEditorInitialized {
         }
     }
     void MakeInteractable(GameObject prop, int cartIndex){
-        BoxCollider coll = prop.AddComponent<BoxCollider>();
+        prop.AddComponent<BoxCollider>();
         Interactable i = prop.AddComponent<Interactable>();
         ShoppableItem s = prop.AddComponent<ShoppableItem>();
         i.lagTime = 0.5f;

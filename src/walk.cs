@@ -97,11 +97,9 @@ public class walk : MonoBehaviour, IEditorInitialized {
         // When the player looks toward the side they are already on, an extra push pulls them back
         // toward x=0, scaled by the distance from the centre.
         if( Mathf.Sign(m_lookingAt.x*m_position.x) > 0) {
-            float target = angle;
-
             float fMinSpeedForward = 0.3f;
 
-            m_lookingAtAngleSpeedSmoothed = bMustGoToCenter ? fMinSpeedForward : m_accOut_angle.GetValue(target);
+            m_lookingAtAngleSpeedSmoothed = bMustGoToCenter ? fMinSpeedForward : m_accOut_angle.GetValue(angle);
             m_lookingAtAngleSpeedSmoothed *= 40;
             m_acc.x += -Mathf.Sign( m_lookingAt.x ) * Mathf.Abs(m_position.x) * ACC * m_lookingAtAngleSpeedSmoothed * 1.25f;
 
@@ -123,7 +121,6 @@ public class walk : MonoBehaviour, IEditorInitialized {
     }
 
     private void CheckLimitsAcc() {
-        float dx, dz;
         Vector3 distance =
             new Vector3(                m_limits.x - Mathf.Abs(m_position.x), 
                                         0, 
@@ -150,9 +147,7 @@ public class walk : MonoBehaviour, IEditorInitialized {
         m_speed += m_acc * Time.deltaTime;
 
         const float FRICTION_GROUND = 1.5f;// In meters/second**2
-        // Applies a friction of 1.5 times the speed per second; this literal is used and the
-        // FRICTION_GROUND constant is not.
-        m_speed -= m_speed * Time.deltaTime * 1.5f;
+        m_speed -= m_speed * Time.deltaTime * FRICTION_GROUND;
         CheckLimitsSpeed();
         m_position += m_speed * Time.deltaTime;
         
