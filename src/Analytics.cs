@@ -18,7 +18,7 @@ public class Analytics : Singleton<Analytics> {
         // Call DDOL
         InitializeSingleton();
 
-        // Needed to initialize the biniding from Google Analytics V3 GameManager 
+        // Needed to initialize the binding from Google Analytics V3 GameManager 
         googleAnalytics = gameObject.GetComponent<GoogleAnalyticsV3>();
         
         // Informs Google Analytics V3 that we've started a new session

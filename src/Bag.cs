@@ -44,7 +44,7 @@ public class Bag : MonoBehaviour, IEditorInitialized
     {
         // Levels above this number are locked, this level is the current one, and lower levels
         // show their earned stars.
-        int nLastLockedLevel = SaveData.Get().GetLastUnlockedLevel();
+        int nLastUnlockedLevel = SaveData.Get().GetLastUnlockedLevel();
         m_level = number;
 
         if (number >= 0)
@@ -66,11 +66,11 @@ public class Bag : MonoBehaviour, IEditorInitialized
             {
                 transform.parent.gameObject.SetActive(true);
             }
-            if (number > nLastLockedLevel)
+            if (number > nLastUnlockedLevel)
             {
                 SetInfoLocked();
             }
-            else if (number == nLastLockedLevel)
+            else if (number == nLastUnlockedLevel)
             {
                 SetInfoCurrent();
             }

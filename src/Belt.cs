@@ -16,8 +16,8 @@ public class Belt : MonoBehaviour, IEditorInitialized
 
     public float m_fSpeed;
 
-    private int m_fBeltIndex;
-    private int m_fBagIndex;
+    private int m_beltIndex;
+    private int m_bagIndex;
 
     private bool m_bMovingBelt;
 
@@ -30,7 +30,7 @@ public class Belt : MonoBehaviour, IEditorInitialized
     public void OnEnable()
     {
         // Setting -1 forces the first Update to lay out and fill every bag.
-        m_fBagIndex = -1;
+        m_bagIndex = -1;
     }
 
     public void OnDisable()
@@ -103,7 +103,7 @@ public class Belt : MonoBehaviour, IEditorInitialized
         // The cast truncates toward zero, so every x above 0 up to 6.4 gives 0. The pieces are
         // shifted only when this index changes.
         int index = (int)((transform.localPosition.x - 3.2f) / 3.2f);
-        if (index != m_fBeltIndex)
+        if (index != m_beltIndex)
         {
             for (int i = 0; i < 4; i++)
             {
@@ -112,7 +112,7 @@ public class Belt : MonoBehaviour, IEditorInitialized
                     m_beltPieces[i].transform.localPosition.y,
                     m_beltPieces[i].transform.localPosition.z);
             }
-            m_fBeltIndex = index;
+            m_beltIndex = index;
         }
     }
 
@@ -125,7 +125,7 @@ public class Belt : MonoBehaviour, IEditorInitialized
         // every slot back one place and advances its level by one, so the same bags are reused as
         // the belt scrolls.
         int index = (int)((transform.localPosition.x + m_bags.GetLength(0))/2f);
-        if (index != m_fBagIndex)
+        if (index != m_bagIndex)
         {
             for (int i = 0; i < m_bags.GetLength(0); i++)
             {
@@ -134,7 +134,7 @@ public class Belt : MonoBehaviour, IEditorInitialized
                     m_bags[i].transform.parent.localPosition.z);
                 m_bags[i].GetComponent<Bag>().SetInfo(index-i);
             }
-            m_fBagIndex = index;
+            m_bagIndex = index;
         }
     }
 }

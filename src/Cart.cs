@@ -99,8 +99,8 @@ public class Cart : MonoBehaviour, IEditorInitialized
             m_listItems[i] = Instantiate(m_shelveParent.GetLoadedPrefabs()[listItemsIndex[i]%1000]) 
                 as GameObject;
             m_listItems[i].transform.SetParent(m_cartItems[i].transform, false);
-            ScaleAnimation s_animation = m_listItems[i].AddComponent<ScaleAnimation>();
-            s_animation.Animate(-0.2f, 0.1f, 1.5f);
+            ScaleAnimation scaleAnimation = m_listItems[i].AddComponent<ScaleAnimation>();
+            scaleAnimation.Animate(-0.2f, 0.1f, 1.5f);
             m_bItemInCart[i] = false;
         }
         m_bCartActive = true;
@@ -138,21 +138,21 @@ public class Cart : MonoBehaviour, IEditorInitialized
     /// </summary>
     private void RotateCartItems()
     {
-        Vector3 orginalRotation = new Vector3();
+        Vector3 newAngles = new Vector3();
         // Phase runs from 0 to 1 over FRECUENCY seconds and is then eased by a sine to 0..1. With
         // FRECUENCY 1, at t 0.25 the result is 1, so every angle is at its maximum.
         float time = (Time.time % FRECUENCY) / FRECUENCY;
         time = (Mathf.Sin(time*2*3.1416f) + 1) * 0.5f;
-        orginalRotation.x = Mathf.Lerp(MIN_ANGLEX, MAX_ANGLEX, time);
-        orginalRotation.y = Mathf.Lerp(MIN_ANGLEY, MAX_ANGLEY, time);
-        orginalRotation.z = Mathf.Lerp(MIN_ANGLEZ, MAX_ANGLEZ, time);
+        newAngles.x = Mathf.Lerp(MIN_ANGLEX, MAX_ANGLEX, time);
+        newAngles.y = Mathf.Lerp(MIN_ANGLEY, MAX_ANGLEY, time);
+        newAngles.z = Mathf.Lerp(MIN_ANGLEZ, MAX_ANGLEZ, time);
         for(int i = 0; i < m_listItemsIndex.GetLength(0); i++)
         {
             // Items already in the cart stop swaying and keep their last rotation. Other slots all
             // share the same angles.
             if (!m_bItemInCart[i])
             {
-                m_cartItems[i].transform.localRotation = Quaternion.Euler(orginalRotation);
+                m_cartItems[i].transform.localRotation = Quaternion.Euler(newAngles);
             }
         }  
     }

@@ -43,9 +43,9 @@ public class ShelveProps : MonoBehaviour, IEditorInitialized {
     /// <summary>
     /// Returns the slot of itemIndex in the array, or -1 when it is absent.
     /// </summary>
-    int IndexExist(int itemIndex, int[] indextPosition) {
-        for (int i = 0; i < indextPosition.GetLength(0); i++) {
-            if (indextPosition[i] == itemIndex)
+    int IndexExist(int itemIndex, int[] indexes) {
+        for (int i = 0; i < indexes.GetLength(0); i++) {
+            if (indexes[i] == itemIndex)
                 return i;
         }
         return -1;
@@ -61,8 +61,8 @@ public class ShelveProps : MonoBehaviour, IEditorInitialized {
         Quaternion rotation = Quaternion.Euler(0, 180, 0);
         int itemIndex = 0;
 
-        for (int shelveTop = 0; shelveTop < ShelvePropsParent.GetLength(0); shelveTop++) {
-            DestroyChildren(ShelvePropsParent[shelveTop]);
+        for (int closet = 0; closet < ShelvePropsParent.GetLength(0); closet++) {
+            DestroyChildren(ShelvePropsParent[closet]);
 
             for (int p = 0; p < m_shelvesPos.GetLength(0); p++) {
                 for (int j = 0; j < NPROPS_PER_SHELVE; j++) {
@@ -72,7 +72,7 @@ public class ShelveProps : MonoBehaviour, IEditorInitialized {
                     int itemIndexLocal = itemsIndexes[itemIndex];
                     // The integer division makes NPROPS_PER_SHELVE/2 equal 5, so slots j=0..10 sit
                     // at z offsets -1.5..1.5 in steps of 0.3.
-                    float x = (j - NPROPS_PER_SHELVE / 2) * PROPS_MARGIN;
+                    float z = (j - NPROPS_PER_SHELVE / 2) * PROPS_MARGIN;
 
 
 
@@ -86,13 +86,13 @@ public class ShelveProps : MonoBehaviour, IEditorInitialized {
 
                     if( itemIndexLocal >= 0 ) {
                         GameObject go = Instantiate(m_prefabs[itemIndexLocal]) as GameObject;
-                        go.transform.position = ShelvePropsParent[shelveTop].transform.position + go.transform.localPosition + m_shelvesPos[p] + new Vector3(0, 0, x);
+                        go.transform.position = ShelvePropsParent[closet].transform.position + go.transform.localPosition + m_shelvesPos[p] + new Vector3(0, 0, z);
                         // Closets on the negative-X side are turned 180 degrees so their props
                         // face the aisle.
-                        if (ShelvePropsParent[shelveTop].transform.position.x < 0) {
+                        if (ShelvePropsParent[closet].transform.position.x < 0) {
                             go.transform.rotation *= rotation;
                         }
-                        go.transform.SetParent(ShelvePropsParent[shelveTop].transform);
+                        go.transform.SetParent(ShelvePropsParent[closet].transform);
 
 
                         if(shoppable){
@@ -126,8 +126,8 @@ public class ShelveProps : MonoBehaviour, IEditorInitialized {
     void DestroyChildren(GameObject shelves) {
         // Destroy is deferred to the end of the frame, so childCount stays the same while this
         // loop runs.
-        for (int shelve = 0; shelve < shelves.transform.childCount; shelve++) {
-            Destroy(shelves.transform.GetChild(shelve).gameObject);
+        for (int child = 0; child < shelves.transform.childCount; child++) {
+            Destroy(shelves.transform.GetChild(child).gameObject);
         }
 
     }
