@@ -99,8 +99,7 @@ public class Cart : MonoBehaviour, IEditorInitialized
             m_listItems[i] = Instantiate(m_shelveParent.GetLoadedPrefabs()[listItemsIndex[i]%1000]) 
                 as GameObject;
             m_listItems[i].transform.SetParent(m_cartItems[i].transform, false);
-            ScaleAnimation scaleAnimation = m_listItems[i].AddComponent<ScaleAnimation>();
-            scaleAnimation.Animate(-0.2f, 0.1f, 1.5f);
+            m_listItems[i].AddComponent<ScaleAnimation>().Animate(-0.2f, 0.1f, 1.5f);
             m_bItemInCart[i] = false;
         }
         m_bCartActive = true;

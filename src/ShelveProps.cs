@@ -75,7 +75,6 @@ public class ShelveProps : MonoBehaviour, IEditorInitialized {
                     float z = (j - NPROPS_PER_SHELVE / 2) * PROPS_MARGIN;
 
 
-
                     // Encoding is (cartIndex+1)*1000 + prefab; e.g. 2017 is prefab 17 for cart
                     // slot 1. This works only while there are fewer than 1000 prefabs.
                     if( itemIndexLocal >= 1000 ) {
